@@ -16,7 +16,7 @@ namespace SQLTool.Tests
             {
                 form.Show();
                 Assert.Equal(Settings.Default.DataSource, Ui.Get<ComboBoxEx>(form, "cbServer").Text);
-                Assert.Equal(0, Ui.Get<ComboBoxEx>(form, "cbIdentityVerification").SelectedIndex);
+                Assert.Equal(Settings.Default.IdentityVerification, Ui.Get<ComboBoxEx>(form, "cbIdentityVerification").SelectedItem.ToString());
                 Assert.Equal(Settings.Default.UserID, Ui.Get<TextBoxX>(form, "tbUserID").Text);
                 Assert.Equal(Settings.Default.Type, Ui.Get<ComboBoxEx>(form, "cbType").SelectedItem.ToString());
                 Assert.NotNull(Ui.Get<PictureBox>(form, "pb").Image);
@@ -59,7 +59,7 @@ namespace SQLTool.Tests
                 Color logo = ((Bitmap)pbLog.Image).GetPixel(0, 0);
                 Cursor.Position = pbLog.PointToScreen(new Point(pbLog.Width / 2, pbLog.Height / 2));
 
-                Ui.Call(form, "pbLog_Click");
+                Assert.Empty(Ui.Call(form, "pbLog_Click"));
 
                 Color c = panel.CanvasColor;
                 Assert.Equal(Color.FromArgb((c.R + logo.R) / 2, (c.G + logo.G) / 2, (c.B + logo.B) / 2), panel.BackColor);

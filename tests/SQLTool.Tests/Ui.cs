@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,14 +14,33 @@ namespace SQLTool.Tests
     /// </summary>
     internal static class Ui
     {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
         public static T Get<T>(object form, string name)
         {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return (T)form.GetType().GetField(name, Private).GetValue(form);
         }
 
-        public static void Call(object form, string handler)
+        /// <summary>
+        /// Calls a form's event handler, closes each MessageBox that it shows and gives their texts.
+        /// </summary>
+        public static List<string> Call(object form, string handler)
         {
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, System.EventArgs.Empty });
+            var texts = new List<string>();
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        texts.Add((string)box.GetType().GetField("msgbox_text", Private).GetValue(box));
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                form.GetType().GetMethod(handler, Private).Invoke(form, new object[] { form, EventArgs.Empty });
+            }
+            return texts;
         }
     }
 }
