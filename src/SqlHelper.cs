@@ -363,9 +363,9 @@ namespace SQLTool
 
 
         /// <summary>
-        /// Gives the same result shapes as ExcutionProcedure, with two differences. Row and Column
-        /// index without checking for rows, so an empty result fails with Complete false. A failed
-        /// Value call leaves null here.
+        /// Gives the same result shapes as ExcutionProcedure, with two differences. Column indexes
+        /// without checking for rows. A failed Value call leaves null here. With isTransaction the
+        /// command runs in a transaction that is committed once it has run.
         /// </summary>
         private SqlInfo ExcutionQuery(SqlValueType valueType, bool isTransaction)
         {
@@ -383,6 +383,7 @@ namespace SQLTool
                     else
                         SqlComm.Transaction = null;
                     sqlv.Value = SqlComm.ExecuteNonQuery() > 0 ? true : false;
+                    if (SqlComm.Transaction != null) SqlComm.Transaction.Commit();
                     sqlv.Complete = true;
                 }
                 catch (Exception e)
@@ -406,6 +407,7 @@ namespace SQLTool
                         SqlComm.Transaction = null;
 
                     sqlv.Value = SqlComm.ExecuteNonQuery();
+                    if (SqlComm.Transaction != null) SqlComm.Transaction.Commit();
                     sqlv.Complete = true;
                 }
                 catch (Exception e)
@@ -427,6 +429,7 @@ namespace SQLTool
                     else
                         SqlComm.Transaction = null;
                     sqlv.Value = SqlComm.ExecuteScalar();
+                    if (SqlComm.Transaction != null) SqlComm.Transaction.Commit();
                     sqlv.Complete = true;
                 }
                 catch (Exception e)
@@ -486,9 +489,8 @@ namespace SQLTool
                     SqlComm.Transaction = null;
                     DataTable dt = new DataTable();
                     myda.Fill(dt);
-                    // With no rows this throws, so an empty result reports Complete false with the
-                    // exception in Error.
-                    sqlv.Value = dt.Rows[0];
+                    // With no rows, Value stays null while Complete is still true.
+                    if (dt.Rows.Count > 0) sqlv.Value = dt.Rows[0];
                     sqlv.Complete = true;
                 }
                 catch (Exception e)
