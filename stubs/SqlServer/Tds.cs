@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -75,6 +76,7 @@ namespace SqlServer
                     // A connection taken again from the client's pool asks for a reset first.
                     if ((status & 0x08) != 0 && _Db != null && _Db.InTransaction)
                         _Db.Execute("ROLLBACK", new Dictionary<string, object>());
+                    if (type == 0x11) continue;
                     if (type == 0x12) PreLogin();
                     else if (type == 0x10 && !Login(message)) break;
                     else if (type == 0x01) Batch(message);
@@ -164,7 +166,14 @@ namespace SqlServer
                 int b = p[BitConverter.ToUInt16(p, 44) + i] ^ 0xA5;
                 password[i] = (byte)(b >> 4 | (b & 0x0F) << 4);
             }
-            if (user != _Settings["login"] || Encoding.Unicode.GetString(password) != _Settings["password"])
+            // Windows authentication sends SSPI data in place of a login and a password.
+            if ((p[25] & 0x80) != 0)
+            {
+                user = Sspi(p);
+                if (user == null)
+                    return Refused(18452, 14, "Login failed. The login is from an untrusted domain and cannot be used with Windows authentication.");
+            }
+            else if (user != _Settings["login"] || Encoding.Unicode.GetString(password) != _Settings["password"])
                 return Refused(18456, 14, "Login failed for user '" + user + "'.");
             if (!Database.Exists(_Settings["data"], database))
                 return Refused(4060, 11, "Cannot open database \"" + database + "\" requested by the login. The login failed.");
@@ -181,6 +190,28 @@ namespace SqlServer
             });
             Done(0xFD, 0, 0, 0);
             return true;
+        }
+
+        // Answers the Kerberos exchange with the keytab of KRB5_KTNAME and gives the client's
+        // principal, or null when the exchange fails.
+        private string Sspi(byte[] p)
+        {
+            byte[] blob = new byte[BitConverter.ToUInt16(p, 80)];
+            Array.Copy(p, BitConverter.ToUInt16(p, 78), blob, 0, blob.Length);
+            using (var auth = new NegotiateAuthentication(new NegotiateAuthenticationServerOptions()))
+            {
+                while (true)
+                {
+                    byte[] reply = auth.GetOutgoingBlob(blob, out NegotiateAuthenticationStatusCode status);
+                    if (status > NegotiateAuthenticationStatusCode.ContinueNeeded) return null;
+                    if (reply != null && reply.Length > 0) Token(0xED, w => w.Write(reply));
+                    // The login's reply follows the last token; SqlClient's SSPI message that answers
+                    // it comes later and is skipped.
+                    if (status == NegotiateAuthenticationStatusCode.Completed) return auth.RemoteIdentity.Name;
+                    Send();
+                    if ((blob = Read(out _, out _)) == null) return null;
+                }
+            }
         }
 
         private static string Field(byte[] p, int at)

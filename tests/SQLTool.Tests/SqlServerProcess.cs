@@ -19,19 +19,30 @@ namespace SQLTool.Tests
         {
         }
 
-        internal SqlServerProcess(string year)
+        internal SqlServerProcess(string year, int port = 0)
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "SQLTool.slnx")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
             _Process = Process.Start(new ProcessStartInfo("dotnet",
-                "\"" + Path.Combine(root, "stubs/SqlServer/bin/SqlServer.dll") + "\" --port 0 --year " + year + " --password " + Password + " --data \"" + _Data + "\"")
+                "\"" + Path.Combine(Root, "stubs/SqlServer/bin/SqlServer.dll") + "\" --port " + port + " --year " + year + " --password " + Password + " --data \"" + _Data + "\"")
                 { UseShellExecute = false, RedirectStandardOutput = true });
             // The stand-in's first line is "listening on 127.0.0.1,PORT".
             DataSource = _Process.StandardOutput.ReadLine().Substring("listening on ".Length);
         }
 
         public string DataSource { get; }
+
+        /// <summary>
+        /// The folder of the repository.
+        /// </summary>
+        public static string Root
+        {
+            get
+            {
+                string root = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(root, "SQLTool.slnx")))
+                    root = Path.GetDirectoryName(root.TrimEnd('/'));
+                return root;
+            }
+        }
 
         public string ConnectionString(string database)
         {
