@@ -76,7 +76,7 @@ namespace SqlServer
                     // A connection taken again from the client's pool asks for a reset first.
                     if ((status & 0x08) != 0 && _Db != null && _Db.InTransaction)
                         _Db.Execute("ROLLBACK", new Dictionary<string, object>());
-                    if (type == 0x11) continue;
+                    if (type == 0x11) continue; // SqlClient's answer to the last SSPI token
                     if (type == 0x12) PreLogin();
                     else if (type == 0x10 && !Login(message)) break;
                     else if (type == 0x01) Batch(message);
