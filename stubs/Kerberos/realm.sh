@@ -2,8 +2,8 @@
 # Stand-in for the Windows domain sign-in: a Kerberos realm on loopback, made from Debian's krb5-kdc,
 # krb5-admin-server and krb5-user, with all its files in one folder (no system file is changed).
 # It starts the KDC, makes a principal for the person who runs it and obtains a ticket for it with
-# kinit, and makes the service principal that SqlClient asks for, MSSQLSvc/<host>:<port>, with a
-# keytab for the SQL Server stand-in.
+# kinit, and makes the service principals that SqlClient asks for, MSSQLSvc/<host>:<port>, and
+# MSSQLSvc/<host> for a server name without a port, with a keytab for the SQL Server stand-in.
 #   stubs/Kerberos/realm.sh [FOLDER] [SQL_PORT] [KDC_PORT]    (krb, 1433, 8800)
 #   . FOLDER/env    in the shells of the SQL Server stand-in and of the program
 # Without a ticket: kdestroy. Stop the KDC: kill $(cat FOLDER/kdc.pid)
@@ -51,11 +51,11 @@ CONF
 if [ ! -f "$dir/principal" ]; then
     kdb5_util create -s -r "$realm" -P "$(head -c 24 /dev/urandom | base64)" >/dev/null
 fi
-for principal in "$user" "MSSQLSvc/$host:$port"; do
-    kadmin.local -q "getprinc $principal" 2>/dev/null | grep -q "^Principal:" || kadmin.local -q "addprinc -randkey $principal" >/dev/null
+for principal in "$user" "MSSQLSvc/$host:$port" "MSSQLSvc/$host"; do
+    kadmin.local -q "getprinc $principal" 2>/dev/null | grep -q "^Principal:" || kadmin.local -q "addprinc -randkey $principal" >/dev/null 2>&1
 done
 kadmin.local -q "ktadd -k $dir/user.keytab $user" >/dev/null
-kadmin.local -q "ktadd -k $dir/sql.keytab MSSQLSvc/$host:$port" >/dev/null
+kadmin.local -q "ktadd -k $dir/sql.keytab MSSQLSvc/$host:$port MSSQLSvc/$host" >/dev/null
 
 if [ ! -f "$dir/kdc.pid" ] || ! kill -0 "$(cat "$dir/kdc.pid")" 2>/dev/null; then
     krb5kdc -P "$dir/kdc.pid"
