@@ -29,6 +29,7 @@ namespace SQLTool.Tests
             using (var form = new Form1())
             {
                 form.Show();
+                Ui.Get<ComboBoxEx>(form, "cbIdentityVerification").SelectedIndex = 0;
                 var cbDatabase = Ui.Get<ComboBoxEx>(form, "cbDatabase");
                 cbDatabase.Items.Add("master");
                 cbDatabase.Enabled = true;
