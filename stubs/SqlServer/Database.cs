@@ -77,6 +77,14 @@ CREATE TEMP VIEW syscolumns AS
         }
 
         /// <summary>
+        /// Runs a statement of SQLite's own, such as BEGIN, COMMIT or ROLLBACK.
+        /// </summary>
+        public void Run(string sql)
+        {
+            Command(sql).ExecuteNonQuery();
+        }
+
+        /// <summary>
         /// Runs a T-SQL batch with its parameters (names with their @) and gives its results.
         /// </summary>
         public DbDataReader Execute(string sql, IDictionary<string, object> parameters)

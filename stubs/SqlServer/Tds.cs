@@ -75,7 +75,7 @@ namespace SqlServer
                 {
                     // A connection taken again from the client's pool asks for a reset first.
                     if ((status & 0x08) != 0 && _Db != null && _Db.InTransaction)
-                        _Db.Execute("ROLLBACK", new Dictionary<string, object>());
+                        _Db.Run("ROLLBACK");
                     if (type == 0x11) continue; // SqlClient's answer to the last SSPI token
                     if (type == 0x12) PreLogin();
                     else if (type == 0x10 && !Login(message)) break;
@@ -270,14 +270,14 @@ namespace SqlServer
             byte[] descriptor = BitConverter.GetBytes(_Transaction);
             if (request == 5)
             {
-                _Db.Execute("BEGIN", new Dictionary<string, object>());
+                _Db.Run("BEGIN");
                 descriptor = BitConverter.GetBytes(++_Transaction);
                 EnvChange(8, w => { w.Write((byte)8); w.Write(descriptor); w.Write((byte)0); });
             }
             else if (request == 7 || request == 8)
             {
                 if (_Db.InTransaction)
-                    _Db.Execute(request == 7 ? "COMMIT" : "ROLLBACK", new Dictionary<string, object>());
+                    _Db.Run(request == 7 ? "COMMIT" : "ROLLBACK");
                 EnvChange((byte)(request == 7 ? 9 : 10), w => { w.Write((byte)0); w.Write((byte)8); w.Write(descriptor); });
             }
             Done(0xFD, 0, 0, 0);
