@@ -108,9 +108,10 @@ namespace SQLTool
         public SqlHelper(string dataSource, string dataBase, string userID, string passWord)
         {
    
-            // Example: ("srv", "db", "sa", "pw") gives "Data
-            // Source=srv;DataBase=db;UID=sa;PWD=pw;", a SQL Server authentication login.
-            _ConnectionString = "Data Source=" + dataSource + ";DataBase=" + dataBase + ";UID=" + userID + ";PWD=" + passWord + ";";
+            // Example: ("srv", "db", "sa", "pw") gives "Data Source=srv;Initial Catalog=db;User
+            // ID=sa;Password=pw", a SQL Server authentication login. The builder quotes a value
+            // that holds ';' or '=', so it stays one value.
+            _ConnectionString = new SqlConnectionStringBuilder { DataSource = dataSource, InitialCatalog = dataBase, UserID = userID, Password = passWord }.ConnectionString;
 
             DataSource = dataSource;
             DataBase = dataBase;

@@ -52,6 +52,7 @@ namespace SQLTool.Tests
             SqlInfo bad = new SqlHelper(_Server.DataSource, "helper", "sa", "wrong").TestSqlConnection();
             Assert.Equal(false, bad.Value);
             Assert.Contains("Login failed for user 'sa'", bad.Error.Message);
+            Assert.Contains("Login failed for user 'sa'", new SqlHelper(_Server.DataSource, "helper", "sa", "wrong;pw").TestSqlConnection().Error.Message);
             Assert.True(new SqlHelper(_Server.DataSource, "helper", "sa", SqlServerProcess.Password).TestSqlConnection().Complete);
         }
 
