@@ -92,10 +92,11 @@ namespace SQLTool
             text = str;
 
             Bitmap lightMap=null ;
+            using (Font font = new Font(familyName, fontSize, eFontStyle))
             // Screen Graphics used only to measure the text.
             using (Graphics g = Graphics.FromHwnd(System.IntPtr.Zero))
             {
-                SizeF fSize = g.MeasureString(text, new Font(familyName, fontSize, eFontStyle));
+                SizeF fSize = g.MeasureString(text, font);
                 // Size is truncated to whole pixels, so a fractional edge can be cut off.
                 using (Bitmap lightSourceMap = new Bitmap((int)fSize.Width, (int)fSize.Height))
                 {
@@ -111,7 +112,7 @@ namespace SQLTool
                                 gr.InterpolationMode = InterpolationMode.HighQualityBilinear;
                                 gr.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
 
-                                gr.DrawString(text, new Font(familyName, fontSize, eFontStyle), lightsourceBrush, 0, 0);
+                                gr.DrawString(text, font, lightsourceBrush, 0, 0);
                                 // The bitmap is grown by the blur amount in each direction so the
                                 // stamp at the largest offset still fits.
                                 lightMap = new Bitmap(lightSourceMap.Width + blurConsideration, lightSourceMap.Height + blurConsideration);
@@ -134,7 +135,7 @@ namespace SQLTool
                                     // b/2 is integer division. With b = 2 the text sits at (1, 1),
                                     // centred on the glow; an odd b places it slightly up and
                                     // left.
-                                    g2.DrawString(text, new Font(familyName, fontSize, eFontStyle), mainBrush, blurConsideration / 2, blurConsideration / 2);
+                                    g2.DrawString(text, font, mainBrush, blurConsideration / 2, blurConsideration / 2);
                                 }
                             }
                         }
