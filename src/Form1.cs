@@ -51,8 +51,8 @@ namespace SQLTool
 		private void btnGetSQLDataSource_Click(object sender, EventArgs e)
 		{
 			// Enumerating servers blocks for a while, so it runs off the UI thread and touches
-			// controls only through Invoke.
-			_Thread1 = new Thread(GetSQLDataSource);
+			// controls only through Invoke. As a background thread it does not outlive the program.
+			_Thread1 = new Thread(GetSQLDataSource) { IsBackground = true };
 			_Thread1.Start();
 		}
 
@@ -61,25 +61,38 @@ namespace SQLTool
 			var oc = new OpaqueCommand();
 
 			// The overlay covers the panel while the search runs and is removed in the same Invoke
-			// that fills the list.
-			Invoke(new InvokeHandler(() => oc.ShowOpaqueLayer(panel, 100, true)));
+			// that fills the list, or that tells the search failed.
+			try
+			{
+				Invoke(new InvokeHandler(() => oc.ShowOpaqueLayer(panel, 100, true)));
 
-			var instance = SqlDataSourceEnumerator.Instance;
-			var table = instance.GetDataSources();
+				var instance = SqlDataSourceEnumerator.Instance;
+				var table = instance.GetDataSources();
 
-			// 显示当前电脑网络中所有的SQL SERVER
-			Invoke(new InvokeHandler(() =>
-			                         	{
-			                         		cbServer.Items.Clear();
-			                         		foreach (DataRow row in table.Rows)
-			                         		{
-			                         			cbServer.Items.Add(row["ServerName"].ToString());
-			                         		}
+				// 显示当前电脑网络中所有的SQL SERVER
+				Invoke(new InvokeHandler(() =>
+				                         	{
+				                         		cbServer.Items.Clear();
+				                         		foreach (DataRow row in table.Rows)
+				                         		{
+				                         			cbServer.Items.Add(row["ServerName"].ToString());
+				                         		}
 
-			                         		cbServer.DroppedDown = true;
+				                         		cbServer.DroppedDown = true;
 
-			                         		oc.HideOpaqueLayer();
-			                         	}));
+				                         		oc.HideOpaqueLayer();
+				                         	}));
+			}
+			catch
+			{
+				// A window closed while the search ran has nothing left to update.
+				if (IsHandleCreated)
+					Invoke(new InvokeHandler(() =>
+					                         	{
+					                         		oc.HideOpaqueLayer();
+					                         		MessageBox.Show("无法获取网络中的SQL Server列表.", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					                         	}));
+			}
 		}
 
 		private void btnTestConnection_Click(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
@@ -45,6 +46,20 @@ namespace SQLTool.Tests
                 Assert.Empty(cbDatabase.Items);
                 Assert.False(cbDatabase.Enabled);
                 Assert.False(Ui.Get<ButtonX>(form, "btnConnection").Enabled);
+            }
+        }
+
+        [Fact]
+        public void ServerListThatCannotBeHadIsToldAndUncovered()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                // Mono's SqlDataSourceEnumerator cannot list servers.
+                var texts = Ui.Call(form, "btnGetSQLDataSource_Click", () => !Ui.Get<Thread>(form, "_Thread1").IsAlive);
+
+                Assert.Equal(new[] { "无法获取网络中的SQL Server列表." }, texts);
+                Assert.All(Ui.Get<PanelEx>(form, "panel").Controls.Cast<Control>().Where(c => c.GetType().Name == "Layer"), c => Assert.False(c.Visible));
             }
         }
 

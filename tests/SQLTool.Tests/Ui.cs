@@ -23,8 +23,9 @@ namespace SQLTool.Tests
 
         /// <summary>
         /// Calls a form's event handler, closes each MessageBox that it shows and gives their texts.
+        /// With until, messages are handled after the call until it is true.
         /// </summary>
-        public static List<string> Call(object form, string handler)
+        public static List<string> Call(object form, string handler, Func<bool> until = null)
         {
             var texts = new List<string>();
             using (var timer = new Timer { Interval = 100 })
@@ -39,6 +40,7 @@ namespace SQLTool.Tests
                 };
                 timer.Start();
                 form.GetType().GetMethod(handler, Private).Invoke(form, new object[] { form, EventArgs.Empty });
+                while (until != null && !until()) Application.DoEvents();
             }
             return texts;
         }
