@@ -229,7 +229,7 @@ namespace SQLTool
 			this.pb.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
 			this.pb.TabIndex = 11;
 			this.pb.TabStop = false;
-			this.pb.Click += new System.EventHandler(this.pictureBox1_Click);
+			this.pb.Click += new System.EventHandler(this.pb_Click);
 			// 
 			// btnGetSQLDataSource
 			// 

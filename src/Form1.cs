@@ -12,7 +12,7 @@ namespace SQLTool
 	public partial class Form1 : Form
 	{
 		private SqlHelper _SqlHelper;
-		private Thread _Thread1;
+		private Thread _SearchThread;
 		private StyleManager styleManager1;
 
 		public delegate void InvokeHandler();
@@ -52,8 +52,8 @@ namespace SQLTool
 		{
 			// Enumerating servers blocks for a while, so it runs off the UI thread and touches
 			// controls only through Invoke. As a background thread it does not outlive the program.
-			_Thread1 = new Thread(GetSQLDataSource) { IsBackground = true };
-			_Thread1.Start();
+			_SearchThread = new Thread(GetSQLDataSource) { IsBackground = true };
+			_SearchThread.Start();
 		}
 
 		private void GetSQLDataSource()
@@ -271,7 +271,7 @@ namespace SQLTool
 
 		#endregion
 
-		private void pictureBox1_Click(object sender, EventArgs e)
+		private void pb_Click(object sender, EventArgs e)
 		{
 		}
 	}

@@ -56,7 +56,7 @@ namespace SQLTool.Tests
             {
                 form.Show();
                 // Mono's SqlDataSourceEnumerator cannot list servers.
-                var texts = Ui.Call(form, "btnGetSQLDataSource_Click", () => !Ui.Get<Thread>(form, "_Thread1").IsAlive);
+                var texts = Ui.Call(form, "btnGetSQLDataSource_Click", () => !Ui.Get<Thread>(form, "_SearchThread").IsAlive);
 
                 Assert.Equal(new[] { "无法获取网络中的SQL Server列表." }, texts);
                 Assert.All(Ui.Get<PanelEx>(form, "panel").Controls.Cast<Control>().Where(c => c.GetType().Name == "Layer"), c => Assert.False(c.Visible));
