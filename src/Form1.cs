@@ -66,8 +66,7 @@ namespace SQLTool
 			{
 				Invoke(new InvokeHandler(() => oc.ShowOpaqueLayer(panel, 100, true)));
 
-				var instance = SqlDataSourceEnumerator.Instance;
-				var table = instance.GetDataSources();
+				var table = SqlDataSourceEnumerator.Instance.GetDataSources();
 
 				// 显示当前电脑网络中所有的SQL SERVER
 				Invoke(new InvokeHandler(() =>

@@ -555,9 +555,8 @@ namespace SQLTool
         {
             // An unknown or empty name makes OBJECT_ID return NULL, so the list is empty. A null
             // name is sent as "" because a parameter with a null Value is not sent at all.
-            SqlInfo sqlv = ExcutionQuery("SELECT name FROM syscolumns WHERE id=OBJECT_ID(@tableName)  ORDER BY name"
+            return ExcutionQuery("SELECT name FROM syscolumns WHERE id=OBJECT_ID(@tableName)  ORDER BY name"
                 , new SqlParameter[] { new SqlParameter("@tableName", tableName ?? "") }, SqlValueType.Values, false);
-            return sqlv;
         }
         #endregion
 
@@ -565,18 +564,16 @@ namespace SQLTool
         public SqlInfo GetTableNames()
         {
             // Type 'U' selects user tables only.
-            SqlInfo sqlv = ExcutionQuery("SELECT name FROM sysobjects WHERE type = 'U'  ORDER BY name"
+            return ExcutionQuery("SELECT name FROM sysobjects WHERE type = 'U'  ORDER BY name"
               , SqlValueType.Values, false);
-            return sqlv;
         }
         #endregion
 
         #region 获取数据库中所有存储过程
         public SqlInfo GetProcNames()
         {
-            SqlInfo sqlv = ExcutionQuery("SELECT NAME FROM SYSOBJECTS WHERE XTYPE='P' ORDER BY NAME "
+            return ExcutionQuery("SELECT NAME FROM SYSOBJECTS WHERE XTYPE='P' ORDER BY NAME "
               , SqlValueType.Values, false);
-            return sqlv;
         }
         #endregion
 
@@ -585,18 +582,16 @@ namespace SQLTool
         {
             // 'FN' selects scalar functions only. Table-valued functions have other type codes and
             // are not listed.
-            SqlInfo sqlv = ExcutionQuery("SELECT NAME FROM SYSOBJECTS WHERE XTYPE='FN' ORDER BY NAME "
+            return ExcutionQuery("SELECT NAME FROM SYSOBJECTS WHERE XTYPE='FN' ORDER BY NAME "
              , SqlValueType.Values, false);
-            return sqlv;
         }
         #endregion 
 
         #region 获取数据库中所有触发器
         public SqlInfo GetTriggerNames()
         {
-            SqlInfo sqlv = ExcutionQuery("SELECT NAME FROM SYSOBJECTS WHERE XTYPE='TR' ORDER BY NAME "
+            return ExcutionQuery("SELECT NAME FROM SYSOBJECTS WHERE XTYPE='TR' ORDER BY NAME "
            , SqlValueType.Values, false);
-            return sqlv;
         }
         #endregion
 
@@ -642,10 +637,9 @@ namespace SQLTool
         /// </summary>
         public SqlInfo GetTableFieldType(string tableName, string fieldName)
         {
-            SqlInfo sqlv = ExcutionQuery("SELECT b.name FROM syscolumns a INNER JOIN systypes b ON a.xtype=b.xtype  WHERE id=OBJECT_ID(@tableName)  AND b.name<>'sysname'   AND a.name=@fieldName"
+            return ExcutionQuery("SELECT b.name FROM syscolumns a INNER JOIN systypes b ON a.xtype=b.xtype  WHERE id=OBJECT_ID(@tableName)  AND b.name<>'sysname'   AND a.name=@fieldName"
                 , new SqlParameter[] { new SqlParameter("@tableName", tableName ?? ""), new SqlParameter("@fieldName", fieldName ?? "") }
                 , SqlValueType.Value, false);
-            return sqlv;
         }
         
         #endregion
