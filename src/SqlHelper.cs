@@ -235,9 +235,9 @@ namespace SQLTool
                 try
                 {
                     SqlDataAdapter myda = new SqlDataAdapter(SqlComm);
-                    DataSet dt = new DataSet();
-                    myda.Fill(dt);
-                    sqlv.Value = dt;
+                    DataSet ds = new DataSet();
+                    myda.Fill(ds);
+                    sqlv.Value = ds;
                     sqlv.Complete = true;
                 }
                 catch (Exception e)
@@ -469,9 +469,9 @@ namespace SQLTool
                 {
                     SqlDataAdapter myda = new SqlDataAdapter(SqlComm);
                     SqlComm.Transaction = null;
-                    DataSet dt = new DataSet();
-                    myda.Fill(dt);
-                    sqlv.Value = dt;
+                    DataSet ds = new DataSet();
+                    myda.Fill(ds);
+                    sqlv.Value = ds;
                     sqlv.Complete = true;
                 }
                 catch (Exception e)
